@@ -4,6 +4,7 @@ namespace MelviRix.GXNetConfig
     {
         #region static number
 
+        public const int SIZEOFINT16 = 2;
         public const int SPNUM_MacAddress = 6;
         public const int SPNUM_Host = 72;
         public const int SPNUM_Domain = 72;

@@ -24,18 +24,6 @@ namespace MelviRix.GXNetConfig
     }
 
     [StructLayout(LayoutKind.Sequential, Pack = 8)]
-    public struct MXCUnitInfo
-    {
-        public int size;
-        public int type;
-        public int option;
-        public int style;
-        public long serialNo;
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = Const.SPNUM_MacAddress)]
-        public byte[] macAddress;
-    }
-
-    [StructLayout(LayoutKind.Sequential, Pack = 8)]
     public struct MXCNetConfig
     {
         public int size;
@@ -165,21 +153,6 @@ namespace MelviRix.GXNetConfig
     #endregion
 
     #region "Release Structure"
-
-    [StructLayout(LayoutKind.Sequential, Pack = 8)]
-    public struct MXCReqReleasePacket
-    {
-        public int size;
-        public int pad00;
-        public MXCPacketHeader header;
-        public int key;
-        public int pad01;
-        public Int64 serialNo;
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = Const.SPNUM_MacAddress)]
-        public byte[] macAddress;
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = Const.SPNUM_Segments)]
-        public byte[] pad02;
-    }
 
     [StructLayout(LayoutKind.Sequential, Pack = 8)]
     public struct MXCAckReleasePacket
