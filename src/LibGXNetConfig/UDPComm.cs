@@ -28,7 +28,7 @@ namespace MelviRix.GXNetConfig
             client.Client.ReceiveTimeout = timeout;
 
             // すべての IP アドレスにブロードキャスト(再送除外)する
-            endpoint = new IPEndPoint(IPAddress.Parse("255.255.255.255"), udpPortNo);
+            endpoint = new IPEndPoint(IPAddress.Parse(Environment.GetEnvironmentVariable("GXNETCONFIG_ADDRESS") ?? "255.255.255.255"), udpPortNo);
 
             // ブロードキャストを有効にする
             client.EnableBroadcast = true;
