@@ -26,7 +26,7 @@ namespace MelviRix.GXNetConfig
             devices = new List<MXCAckQueryPacket>();
 
             udpComm.BroadCast(buf, buf.Length);
-            for (int i = 0 ; i < 10 ; i++ ) 
+            for (int i = 0 ; i < Const.SPNUM_MaxDeviceNum ; i++ ) 
             {
                 MXCAckQueryPacket packet = new MXCAckQueryPacket();
 

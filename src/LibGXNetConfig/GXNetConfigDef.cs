@@ -36,7 +36,7 @@ namespace MelviRix.GXNetConfig
 		/// <summary>
 		/// MACアドレス
 		/// </summary>
-		[MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.U1, SizeConst = 6)]
+		[MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.U1, SizeConst = Const.SPNUM_MacAddress)]
 		public Byte[] macAddress;
 		/// <summary>
 		/// ダミー
@@ -74,7 +74,7 @@ namespace MelviRix.GXNetConfig
 		/// <summary>
 		/// MACアドレス
 		/// </summary>
-		[MarshalAs(UnmanagedType.ByValArray, ArraySubType=UnmanagedType.U1, SizeConst=6)]
+		[MarshalAs(UnmanagedType.ByValArray, ArraySubType=UnmanagedType.U1, SizeConst=Const.SPNUM_MacAddress)]
 		public Byte[] macAddress;
 		/// <summary>
 		/// ダミー

@@ -45,10 +45,10 @@ namespace MelviRix.GXNetConfig
             req7Segment.pad00 = 0;
             MakePacketHeader(Const.MXCPREQ_Disp7Segments, ref req7Segment.header);
 
-            req7Segment.pad01 = new byte[2];
+            req7Segment.pad01 = new byte[Const.SPNUM_Segments];
             req7Segment.dispType = 0x1;
             req7Segment.dispTime = 400;
-            req7Segment.pad02 = new byte[6];
+            req7Segment.pad02 = new byte[Const.SPNUM_MacAddress];
             EndianConvertor.Convert(ref req7Segment);
 
             return MelviRix.Utility.StructBytesConvertor.StructToBytes<MXCReq7SegmentsPacket>(req7Segment);
@@ -61,7 +61,7 @@ namespace MelviRix.GXNetConfig
             MakePacketHeader( Const.MXCPREQ_Release, ref releasePacket.header);
 
             releasePacket.pad01 = 0;
-            releasePacket.pad02 = new byte[2];
+            releasePacket.pad02 = new byte[Const.SIZEOFINT16];
             EndianConvertor.Convert(ref releasePacket);
 
             return MelviRix.Utility.StructBytesConvertor.StructToBytes<MXCReqReleasePacket>(releasePacket);
