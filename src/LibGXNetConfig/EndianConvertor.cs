@@ -27,10 +27,10 @@ namespace MelviRix.GXNetConfig
         public static string ConvertAddress( UInt32 address )
         {
             return ""
-                + ( ( UInt32 )( ( address >> 24 ) & 0xff ) ).ToString() + "."
-                + ( ( UInt32 )( ( address >> 16 ) & 0xff ) ).ToString() + "."
-                + ( ( UInt32 )( ( address >> 8 ) & 0xff ) ).ToString() + "."
-                + ( ( UInt32 )( ( address >> 0 ) & 0xff ) ).ToString();
+                + ( ( address >> 24 ) & 0xff ).ToString() + "."
+                + ( ( address >> 16 ) & 0xff ).ToString() + "."
+                + ( ( address >> 8 ) & 0xff ).ToString() + "."
+                + ( ( address >> 0 ) & 0xff ).ToString();
         }
 
         public static UInt32 ConvertAddress( string addressStr )

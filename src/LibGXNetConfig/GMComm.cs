@@ -20,7 +20,6 @@ namespace MelviRix.GXNetConfig
 
         public bool GetOnlineDevices( out List<MXCAckQueryPacket> devices)
         {
-            bool isSuccess = true;
             byte[] buf = packetMaker.MakeQueryPacket();
 
             devices = new List<MXCAckQueryPacket>();
@@ -42,7 +41,7 @@ namespace MelviRix.GXNetConfig
                 }
             }
             udpComm.Close();
-            return isSuccess;
+            return true;
         }
 
         public bool ConfigDevice(MXCReqNetConfigPacket reqNetConfig, ref MXCAckNetConfigPacket ackNetConfig)

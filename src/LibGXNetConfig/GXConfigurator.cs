@@ -138,7 +138,7 @@ namespace MelviRix.GXNetConfig
                 unit     = new GXUnitInfo()
                 {
                     type     = (GXUnitType) packet.unitInfo.type,
-                    option   = (GXUnitOptoin)(uint) packet.unitInfo.option,
+                    option   = (GXUnitOptoin) packet.unitInfo.option,
                     style    = packet.unitInfo.style,
                     serialNo = packet.unitInfo.serialNo,
                     macAddress = CopyArray(packet.unitInfo.macAddress)

@@ -41,7 +41,7 @@ namespace MelviRix.GXNetConfig
 		/// <summary>
 		/// ダミー
 		/// </summary>
-		[MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.U1, SizeConst = (int)Const.SIZEOFINT16)]
+		[MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.U1, SizeConst = Const.SIZEOFINT16)]
 		public Byte[] pad02;
 	}
 
@@ -79,7 +79,7 @@ namespace MelviRix.GXNetConfig
 		/// <summary>
 		/// ダミー
 		/// </summary>
-		[MarshalAs(UnmanagedType.ByValTStr, SizeConst=(int)Const.SIZEOFINT16)]
+		[MarshalAs(UnmanagedType.ByValTStr, SizeConst=Const.SIZEOFINT16)]
 		public String pad;
 	}
 }
